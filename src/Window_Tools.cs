@@ -421,7 +421,7 @@ public class Window_Tools : Form
 
 		// Detail rows are fixed by InitializeComponent: 0 id, 1 name, 2 type, 3 length.
 		this.LV_Details.Items[0].SubItems[1].Text = tagid;
-		this.LV_Details.Items[2].SubItems[1].Text = Exif.PropertyNames[prop.Type];
+		this.LV_Details.Items[2].SubItems[1].Text = PTypes[prop.Type];
 		this.LV_Details.Items[3].SubItems[1].Text = prop.Len + " bytes";
 
 		// MakerNote
