@@ -96,7 +96,7 @@ namespace Ultipicture
 			foreach(ImageCodecInfo ici in icid)
 			{
 				// GDI+ lists patterns such as "*.BMP;*.DIB" in upper case. The later Contains
-				// checks and the Directory.GetFiles patterns rely on this form.
+				// checks on upper-cased extensions rely on this form.
 				Ext += ici.FilenameExtension+";";
 			}
 			return Ext.TrimEnd(';');
@@ -388,9 +388,9 @@ namespace Ultipicture
 					e.Graphics.FillRegion(Brushes.Black,bg);
 				}
 
-				// Byte offset of the first visible pixel. For example, Format24bppRgb uses 3 bytes
-				// per pixel, so with stride 3000 and TopLeft (10,20) this gives 3000*20+10*3 =
-				// 60030.
+				// Byte offset of the first visible pixel. For example, Format32bppRgb uses 4 bytes
+				// per pixel, so with stride 4000 and TopLeft (10,20) this gives 4000*20+10*4 =
+				// 80040.
 				int RegionStartByte = bmd.Stride*ROLRect.Y+ROLRect.X*(Image.GetPixelFormatSize(bmd.PixelFormat)/8);
 
 				// This bitmap wraps the locked memory of mImage without copying, so it is only
@@ -399,7 +399,7 @@ namespace Ultipicture
 					ROLRect.Height,	//height of ROL
 					bmd.Stride,			//stride of original
 					bmd.PixelFormat,	//pixelformat of original
-					(IntPtr)((int)bmd.Scan0+RegionStartByte)))	//first pixel needed in the ROL <- WARNING: SCAN0 is an IntPtr but it's VALUE is the pointer address so you need to cast it to int before adding it to the region Start Byte...
+					(IntPtr)((long)bmd.Scan0+RegionStartByte)))	//first pixel needed in the ROL <- WARNING: SCAN0 is an IntPtr but it's VALUE is the pointer address so you need to cast it to long (64 bits) before adding it to the region Start Byte...
 				{
 					try {
 						e.Graphics.DrawImageUnscaled(PartialBitmap, IMGRect.Location);
@@ -456,8 +456,9 @@ namespace Ultipicture
 					gpx.DrawImage(CurrentPic, 0, 0, ScaledSize.Width, ScaledSize.Height);
 
 					// The bits stay locked for the whole life of mImage, because Paint reads bmd
-					// directly. Dump_Scaled unlocks them.
-					bmd				= mImage.LockBits(new Rectangle(0, 0, mImage.Width, mImage.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+					// directly. Dump_Scaled unlocks them. 32bpp RGB, since a Bitmap made over
+					// locked 24bpp memory draws nothing under libgdiplus.
+					bmd				= mImage.LockBits(new Rectangle(0, 0, mImage.Width, mImage.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppRgb);
 
 					// The view starts centred when the picture is larger than the window, and at 0
 					// otherwise.
@@ -677,9 +678,13 @@ namespace Ultipicture
 		private void NewDirectory(string dirName)
 		{
 			FileList.Clear();
-			foreach(string Ext in ExtensionList.Split(';'))
+			// The same check as the fileSystemWatcher1 handlers, since GetFiles patterns are
+			// case-sensitive on some systems. A file with no extension is left out.
+			foreach(string FilePath in Directory.GetFiles(dirName))
 			{
-				FileList.AddRange(Directory.GetFiles(dirName, Ext, SearchOption.TopDirectoryOnly));
+				string Ext = Path.GetExtension(FilePath).ToUpper();
+				if(Ext != "" && ExtensionList.Contains(Ext))
+					FileList.Add(FilePath);
 			}
 			// Sorting keeps arrow-key order stable, since navigation relies on IndexOf of the
 			// current path.
@@ -735,10 +740,11 @@ namespace Ultipicture
 		{
 			try
 			{
-				// The stream is kept open in CurrentStream because GDI+ needs it for as long as
-				// the image loaded from it exists.
+				// The stream is kept open in CurrentStream for as long as the image exists. The
+				// image is read from the path, since libgdiplus gives no property items to an image
+				// read from a stream.
 				CurrentStream = new FileStream(CurrentPath, FileMode.Open, FileAccess.Read);
-				CurrentPic = Image.FromStream(CurrentStream);
+				CurrentPic = Image.FromFile(CurrentPath);
 			}
 			catch
 			{
