@@ -1,0 +1,47 @@
+using System;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Ultipicture.Tests
+{
+	public class LocalTests
+	{
+		static void Options(Window_Main w, string button)
+		{
+			Ui.WhenShown(f =>
+			{
+				Ui.Get<ComboBox>(f, "Combo_Language").SelectedIndex = 1;
+				Ui.Get<Button>(f, button).PerformClick();
+			});
+			Ui.Call(w, "Context_Options_Click", null, EventArgs.Empty);
+		}
+
+		[Fact]
+		public void Options_relabels_the_windows_and_the_language_is_saved_on_close()
+		{
+			Window_Main w = Ui.Start();
+			Options(w, "Button_Cancel");
+			Assert.Equal("Open...", Ui.Get<ToolStripMenuItem>(w, "Context_Open").Text);
+			Options(w, "Button_Apply");
+			Assert.Equal("Ouvrir...", Ui.Get<ToolStripMenuItem>(w, "Context_Open").Text);
+			Assert.Equal("Outils EXIF", new Window_Tools(null).Text);
+			w.Close();
+			Assert.Equal("1", Ui.Setting("language"));
+
+			Local.SetLanguage(Local.Culture_enUS);
+			w = Ui.Start(null);
+			Assert.Equal("Quitter", Ui.Get<ToolStripMenuItem>(w, "Context_Quit").Text);
+			w.Close();
+		}
+
+		[Fact]
+		public void Without_a_language_node_the_start_is_in_English()
+		{
+			Local.SetLanguage(Local.Cultures[1]);
+			Window_Main w = Ui.Start("<interpol>4</interpol>");
+			Assert.Equal(Local.Culture_enUS, Local.GetLanguage());
+			Assert.Equal("Quit", Ui.Get<ToolStripMenuItem>(w, "Context_Quit").Text);
+			w.Close();
+		}
+	}
+}
