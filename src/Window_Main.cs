@@ -123,6 +123,8 @@ namespace Ultipicture
 			}
 			if(!Exif.LoadData())
 			{
+				// Nothing was read yet, so FormClosing must not write the configuration back.
+				ConfigXml = null;
 				MessageBox.Show("Error loading "+Exif.DataPath);
 				Close();
 				return;

@@ -45,6 +45,7 @@ namespace Ultipicture.Tests
 			{
 				Assert.Equal("Error loading " + Exif.DataPath, Ended("<language>0</language>"));
 				Assert.False(Exif.LoadData());
+				Assert.Equal("0", Ui.Setting("language"));
 			}
 			finally
 			{
