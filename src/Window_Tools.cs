@@ -421,6 +421,7 @@ public class Window_Tools : Form
 
 		// Detail rows are fixed by InitializeComponent: 0 id, 1 name, 2 type, 3 length.
 		this.LV_Details.Items[0].SubItems[1].Text = tagid;
+		this.LV_Details.Items[1].SubItems[1].Text = node == null ? Local.ResManager.GetString("TextBox_Disp_err") : node.SelectSingleNode("name").InnerText;
 		this.LV_Details.Items[2].SubItems[1].Text = PTypes[prop.Type];
 		this.LV_Details.Items[3].SubItems[1].Text = prop.Len + " bytes";
 
@@ -435,8 +436,11 @@ public class Window_Tools : Form
 			PropertyItem propThumb = LePic.GetPropertyItem(0x501B);
 			this.PictureBox_Thumb.Visible = true;
 
-			using (MemoryStream ms = new MemoryStream(propThumb.Value, 0, propThumb.Len)) {
-				this.PictureBox_Thumb.Image = new Bitmap(ms);
+			// A bitmap read from a stream needs it for its whole life, and libgdiplus paints no 24 bpp
+			// picture in a PictureBox, so the box gets a 32 bpp ARGB copy and what was read is disposed.
+			using (MemoryStream ms = new MemoryStream(propThumb.Value, 0, propThumb.Len))
+			using (Bitmap thumb = new Bitmap(ms)) {
+				this.PictureBox_Thumb.Image = new Bitmap(thumb);
 			}
 			return;
 		}
@@ -444,11 +448,8 @@ public class Window_Tools : Form
 		Array data = Exif.GetPiValue(prop, node);
 
 		if (node == null) {
-			this.LV_Details.Items[1].SubItems[1].Text = Local.ResManager.GetString("TextBox_Disp_err");
 			this.TextBox_Disp_Value.Text = Exif.Stringize(data);
 			return;
-		} else {
-			this.LV_Details.Items[1].SubItems[1].Text = node.SelectSingleNode("name").InnerText;
 		}
 
 		// Luminance / Chrominance tables

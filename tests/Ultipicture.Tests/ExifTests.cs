@@ -19,8 +19,15 @@ namespace Ultipicture.Tests
 			byte[] original = File.ReadAllBytes(path);
 			Window_Main w = Ui.Start();
 			Ui.Open(w, path);
+			using (MemoryStream thumb = new MemoryStream())
+			using (Bitmap small = new Bitmap(16, 12)) {
+				small.Save(thumb, ImageFormat.Jpeg);
+				w.CurrentPic.SetPropertyItem(Item(0x501B, 1, thumb.ToArray()));
+			}
 			string[] names = null;
-			string comment = null, meaning = null;
+			string comment = null, meaning = null, thumbName = null;
+			Image thumbImage = null;
+			bool thumbShown = false;
 			ushort orientation = 0;
 			Ui.WhenShown(f =>
 			{
@@ -35,6 +42,11 @@ namespace Ultipicture.Tests
 				};
 				select("0x9286");
 				comment = Ui.Get<TextBox>(f, "TextBox_Disp_Value").Text;
+				select("0x501B");
+				thumbName = Ui.Get<ListView>(f, "LV_Details").Items[1].SubItems[1].Text;
+				PictureBox box = Ui.Get<PictureBox>(f, "PictureBox_Thumb");
+				thumbShown = box.Visible;
+				thumbImage = (Image)box.Image.Clone();
 				select("0x0112");
 				ComboBox means = Ui.Get<ComboBox>(f, "ComboBox_Disp_Means");
 				means.SelectedItem = "Right top (rotated 90 clockwise)";
@@ -48,6 +60,10 @@ namespace Ultipicture.Tests
 			Assert.Contains("0x010F Make", names);
 			Assert.Contains("0x0112 Orientation", names);
 			Assert.Equal("hello", comment);
+			Assert.Equal("ThumbnailData", thumbName);
+			Assert.True(thumbShown);
+			Assert.Equal(new Size(16, 12), thumbImage.Size);
+			Assert.Equal(PixelFormat.Format32bppArgb, thumbImage.PixelFormat);
 			Assert.Equal("Right top (rotated 90 clockwise)", meaning);
 			Assert.Equal(6, orientation);
 			Assert.NotEqual(original, File.ReadAllBytes(path));
