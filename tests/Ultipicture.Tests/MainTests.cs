@@ -84,7 +84,7 @@ namespace Ultipicture.Tests
 			Ui.Until(() => list.Contains(made));
 			Assert.True(list.Contains(made));
 			File.Move(made, renamed);
-			Ui.Until(() => list.Contains(renamed));
+			Ui.Until(() => list.Contains(renamed) && !list.Contains(made));
 			Assert.False(list.Contains(made));
 			File.Delete(renamed);
 			Ui.Until(() => list.Count == 3);
