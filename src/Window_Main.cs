@@ -26,7 +26,6 @@ namespace Ultipicture
 		public string CurrentPath;
 
 		public Image		CurrentPic;
-		public FileStream	CurrentStream;
 
 		private bool ZoomMode = true;
 		private float mScale;
@@ -266,7 +265,7 @@ namespace Ultipicture
 					CurrentPic.Save(newPath, ici, ep);
 					if(!wantOverwrite)
 					{
-						// CurrentStream keeps the file open while CurrentPic exists, so
+						// CurrentPic keeps the file open while it exists, so
 						// Dump_Original must come before File.Delete.
 						Dump_Original();
 						File.Delete(CurrentPath);
@@ -491,8 +490,6 @@ namespace Ultipicture
 			{
 				CurrentPic.Dispose();
 				CurrentPic = null;
-				CurrentStream.Close();
-				CurrentStream = null;
 			}
 		}
 
@@ -742,10 +739,8 @@ namespace Ultipicture
 		{
 			try
 			{
-				// The stream is kept open in CurrentStream for as long as the image exists. The
-				// image is read from the path, since libgdiplus gives no property items to an image
-				// read from a stream.
-				CurrentStream = new FileStream(CurrentPath, FileMode.Open, FileAccess.Read);
+				// The image is read from the path, since libgdiplus gives no property items to an
+				// image read from a stream.
 				CurrentPic = Image.FromFile(CurrentPath);
 			}
 			catch
