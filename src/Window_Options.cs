@@ -44,7 +44,9 @@ public class Window_Options : System.Windows.Forms.Form
 	
 	private void Button_Apply_Click(object sender, EventArgs e)
 	{
-		Local.SetLanguage(Local.Cultures[this.Combo_Language.SelectedIndex]);
+		// With nothing selected, the current language stays.
+		if (this.Combo_Language.SelectedIndex >= 0)
+			Local.SetLanguage(Local.Cultures[this.Combo_Language.SelectedIndex]);
 		DialogResult = DialogResult.OK;
 		Close();
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,6 +33,15 @@ namespace Ultipicture.Tests
 			w = Ui.Start(null);
 			Assert.Equal("Quitter", Ui.Get<ToolStripMenuItem>(w, "Context_Quit").Text);
 			w.Close();
+
+			// A language that is not offered leaves nothing selected, and Apply keeps it.
+			Local.SetLanguage(new CultureInfo("de-DE"));
+			Window_Options options = new Window_Options();
+			options.Show();
+			Ui.Get<Button>(options, "Button_Apply").PerformClick();
+			Assert.Equal(DialogResult.OK, options.DialogResult);
+			Assert.Equal("de-DE", Local.GetLanguage().Name);
+			Local.SetLanguage(Local.Culture_enUS);
 		}
 
 		[Fact]
