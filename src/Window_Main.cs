@@ -250,8 +250,8 @@ namespace Ultipicture
 
 			EncoderParameters ep	= new EncoderParameters(1);
 			// The locked scaled copy is released before the original is disposed and its file
-			// replaced.
-			Dump_Scaled();
+			// replaced, on the UI thread, since Paint reads it there and then shows the saving label.
+			this.Invoke(new MethodInvoker(delegate { Dump_Scaled(); Invalidate(); }));
 
 			switch(CurrentType)
 			{
@@ -347,7 +347,13 @@ namespace Ultipicture
 
 		private void SaveRotateThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			// Dump_Original cleared CurrentPic, so the saved file is reloaded from disk.
+			// Dump_Original cleared CurrentPic, so the saved file is reloaded from disk. After an
+			// error the picture is dropped too, and the file is shown as it is on disk.
+			if(e.Error != null)
+			{
+				Dump_Original();
+				MessageBox.Show("Error saving file: "+e.Error.Message);
+			}
 			OpenLePic();
 		}
 
@@ -546,7 +552,7 @@ namespace Ultipicture
 
 		private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)
 		{
-			if(OpenLePicThread.IsBusy)
+			if(OpenLePicThread.IsBusy || SaveRotateThread.IsBusy)
 				e.Cancel = true;
 		}
 
@@ -554,7 +560,7 @@ namespace Ultipicture
 		{
 			if(CurrentPic==null)
 				return;
-			if(OpenLePicThread.IsBusy)
+			if(OpenLePicThread.IsBusy || SaveRotateThread.IsBusy)
 				return;
 			float Base = mScale;
 
@@ -575,7 +581,7 @@ namespace Ultipicture
 		#region File Handling
 		private void MainWindow_DragEnter(object sender, DragEventArgs e)
 		{
-			if(e.Data.GetDataPresent(DataFormats.FileDrop) && !OpenLePicThread.IsBusy)
+			if(e.Data.GetDataPresent(DataFormats.FileDrop) && !OpenLePicThread.IsBusy && !SaveRotateThread.IsBusy)
 				e.Effect = DragDropEffects.All;
 			else
 				e.Effect = DragDropEffects.None;
@@ -620,7 +626,7 @@ namespace Ultipicture
 
 		private void MainWindow_KeyDown(object sender, KeyEventArgs e)
 		{
-			if(OpenLePicThread.IsBusy)
+			if(OpenLePicThread.IsBusy || SaveRotateThread.IsBusy)
 				return;
 			int index = FileList.IndexOf(CurrentPath);
 			if(e.KeyCode == Keys.Right)

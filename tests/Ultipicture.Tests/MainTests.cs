@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -134,6 +135,7 @@ namespace Ultipicture.Tests
 		public void Rotate_rewrites_the_file_and_reloads_it()
 		{
 			string dir = Ui.Folder();
+			string kept = Ui.Picture(dir, "kept.png", 30, 20, ImageFormat.Png);
 			Window_Main w = Ui.Start();
 			ToolStripMenuItem menu = Item(w, "Context_Transform");
 			foreach (ImageFormat format in new[] { ImageFormat.Png, ImageFormat.Bmp, ImageFormat.Gif, ImageFormat.Tiff })
@@ -145,11 +147,29 @@ namespace Ultipicture.Tests
 					b.Save(path, format);
 				Ui.Open(w, path);
 				Ui.Call(w, "Context_Transform_DropDownItemClicked", menu, new ToolStripItemClickedEventArgs(menu.DropDownItems[0]));
+				// While the file is saved, the menu does not open and the arrows do not move on.
+				CancelEventArgs opening = new CancelEventArgs();
+				Ui.Call(w, "contextMenuStrip1_Opening", w, opening);
+				Assert.True(opening.Cancel);
+				Ui.Call(w, "MainWindow_KeyDown", w, new KeyEventArgs(Keys.Left));
+				Assert.Equal(path, w.CurrentPath);
 				Ui.Pump(w);
 				Assert.Equal(new Size(20, 30), w.CurrentPic.Size);
 				using (Image saved = Image.FromFile(path))
 					Assert.Equal(new Size(20, 30), saved.Size);
 			}
+
+			// A save that fails is reported, and the picture is dropped and read again unchanged.
+			Directory.CreateDirectory(kept + ".tmp");
+			Ui.Open(w, kept);
+			Image before = w.CurrentPic;
+			string message = null;
+			Ui.WhenShown(f => { message = Ui.Message(f); f.Close(); });
+			Ui.Call(w, "Context_Transform_DropDownItemClicked", menu, new ToolStripItemClickedEventArgs(menu.DropDownItems[0]));
+			Ui.Pump(w);
+			Assert.StartsWith("Error saving file", message);
+			Assert.Throws<ArgumentException>(() => before.Width);
+			Assert.Equal(new Size(30, 20), w.CurrentPic.Size);
 			Ui.Open(w, Ui.Picture(dir, "turn.jpg", 30, 20, ImageFormat.Jpeg));
 			Assert.False(menu.Available);
 			w.Close();
