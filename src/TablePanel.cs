@@ -59,6 +59,8 @@ namespace Ultipicture
                     System.Drawing.Rectangle rect = new System.Drawing.Rectangle(i * myStretch, j * myStretch, myStretch-1, myStretch-1);
                     e.Graphics.FillRectangle(sb1, rect);
                     e.Graphics.DrawString(myValues.GetValue(l).ToString(), Font, sb2,new System.Drawing.Point(myStretch*i,myStretch*j+padding));
+                    sb1.Dispose();
+                    sb2.Dispose();
                     l++;
                 }
             }

@@ -394,6 +394,7 @@ namespace Ultipicture
 				{
 					e.Graphics.FillRegion(Brushes.Black,bg);
 				}
+				bg.Dispose();
 
 				// Byte offset of the first visible pixel. For example, Format32bppRgb uses 4 bytes
 				// per pixel, so with stride 4000 and TopLeft (10,20) this gives 4000*20+10*4 =
