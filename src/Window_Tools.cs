@@ -553,12 +553,11 @@ public class Window_Tools : Form
 		if (succ) {
 			try {
 				// Setting OK here lets the caller see, after closing through Save, that the
-				// picture changed. Details are then reloaded from the stored item, and the
-				// meanings listed again.
+				// picture changed. Details are then cleared and reloaded from the stored item, as
+				// on a new selection.
 				LePic.SetPropertyItem(prop);
 				this.Button_Save.DialogResult = DialogResult.OK;
-				this.ComboBox_Disp_Means.Items.Clear();
-				this.RefreshDetails();
+				this.LV_Exif_SelectedIndexChanged(sender, e);
 			} catch {
 				MessageBox.Show("there was an error saving tag value");
 			}
