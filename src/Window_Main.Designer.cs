@@ -290,7 +290,7 @@ namespace Ultipicture
             this.Context_Quit.Name = "Context_Quit";
             this.Context_Quit.Size = new System.Drawing.Size(180, 22);
             this.Context_Quit.Text = "Context_Quit";
-            this.Context_Quit.Click += new System.EventHandler(this.Context_Exit_Click);
+            this.Context_Quit.Click += new System.EventHandler(this.Context_Quit_Click);
             // 
             // fileSystemWatcher1
             // 

@@ -159,21 +159,21 @@ namespace Ultipicture
 		#endregion
 		#region Context menu
 
-		private void Context_Exit_Click(object sender, EventArgs e)
+		private void Context_Quit_Click(object sender, EventArgs e)
 		{
 			Application.Exit();
 		}
 
 		private void Context_Options_Click(object sender, EventArgs e)
 		{
-			Window_Options I = new Window_Options();
-			I.ShowDialog();
-			if(I.DialogResult == DialogResult.OK)
+			Window_Options dlg = new Window_Options();
+			dlg.ShowDialog();
+			if(dlg.DialogResult == DialogResult.OK)
 			{
 				UpdateUI();
 			}
-			I.Dispose();
-			I=null;
+			dlg.Dispose();
+			dlg=null;
 		}
 
 		private void Context_Fit_Click(object sender, EventArgs e)
@@ -242,7 +242,7 @@ namespace Ultipicture
 			object[]	Arg;
 			Arg = (object[])e.Argument;
 
-			bool wantOverwrite		= ((bool)Arg[0]);
+			bool wantTransform		= ((bool)Arg[0]);
 			int tindex				= ((int)Arg[1]);
 			// The picture is written to a side file first, so the original is only replaced after
 			// the encode succeeds.
@@ -263,7 +263,7 @@ namespace Ultipicture
 					ep.Param[0]				= new EncoderParameter(Encoder.Transformation, (long)tev[tindex]);
 
 					CurrentPic.Save(newPath, ici, ep);
-					if(!wantOverwrite)
+					if(!wantTransform)
 					{
 						// CurrentPic keeps the file open while it exists, so
 						// Dump_Original must come before File.Delete.
@@ -285,7 +285,7 @@ namespace Ultipicture
 				case "TIFF":
 					ImageCodecInfo ici2		= GetEncoderInfo("image/tiff");
 
-					if(wantOverwrite)
+					if(wantTransform)
 						CurrentPic.RotateFlip(rf[tindex]);
 
 					try
@@ -311,7 +311,7 @@ namespace Ultipicture
 					File.Move(newPath, CurrentPath);
 					break;
 				case "PNG":
-					if(wantOverwrite)
+					if(wantTransform)
 						CurrentPic.RotateFlip(rf[tindex]);
 
 					CurrentPic.Save(newPath, ImageFormat.Png);
