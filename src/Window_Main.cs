@@ -90,9 +90,7 @@ namespace Ultipicture
 		private string GetDecoders()
 		{
 			string Ext = null;
-			ImageCodecInfo[] icid = ImageCodecInfo.GetImageDecoders();
-
-			foreach(ImageCodecInfo ici in icid)
+			foreach(ImageCodecInfo ici in ImageCodecInfo.GetImageDecoders())
 			{
 				// GDI+ lists patterns such as "*.BMP;*.DIB" in upper case. The later Contains
 				// checks on upper-cased extensions rely on this form.
@@ -153,8 +151,7 @@ namespace Ultipicture
 			// nInterp is both the Interpol index and the Context_Interpol item index, which works
 			// because the item order equals the Tag order.
 			mInterp = Interpol[nInterp];
-			ToolStripMenuItem test = (ToolStripMenuItem)Context_Interpol.DropDownItems[nInterp];
-			test.Checked = true;
+			((ToolStripMenuItem)Context_Interpol.DropDownItems[nInterp]).Checked = true;
 		}
 		#endregion
 		#region Context menu
@@ -221,12 +218,10 @@ namespace Ultipicture
 		}
 		#endregion
 		#region Picture menu
-		private ImageCodecInfo GetEncoderInfo(string p)
+		private ImageCodecInfo GetEncoderInfo(string mimeType)
 		{
-			ImageCodecInfo[] ici = ImageCodecInfo.GetImageEncoders();
-
-			foreach(ImageCodecInfo C in ici)
-				if(C.MimeType == p)
+			foreach(ImageCodecInfo C in ImageCodecInfo.GetImageEncoders())
+				if(C.MimeType == mimeType)
 					return C;
 			return null;
 		}
@@ -239,11 +234,10 @@ namespace Ultipicture
 
 		private void SaveRotateThread_DoWork(object sender, DoWorkEventArgs e)
 		{
-			object[]	Arg;
-			Arg = (object[])e.Argument;
+			object[]	Arg = (object[])e.Argument;
 
-			bool wantTransform		= ((bool)Arg[0]);
-			int tindex				= ((int)Arg[1]);
+			bool wantTransform		= (bool)Arg[0];
+			int tindex				= (int)Arg[1];
 			// The picture is written to a side file first, so the original is only replaced after
 			// the encode succeeds.
 			string newPath			= CurrentPath+".tmp";
@@ -607,8 +601,7 @@ namespace Ultipicture
 		{
 			OpenFileDialog fd = new OpenFileDialog();
 			string Decoders = "All suported pictures|"+ExtensionList;
-			ImageCodecInfo[] encoders = ImageCodecInfo.GetImageDecoders();
-			foreach (ImageCodecInfo ici in encoders)
+			foreach (ImageCodecInfo ici in ImageCodecInfo.GetImageDecoders())
 			{
 				Decoders+="|"+ici.FormatDescription+" ("+ici.FilenameExtension.Replace(";",", ")+")|"+ici.FilenameExtension;
 			}
