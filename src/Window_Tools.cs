@@ -348,26 +348,25 @@ public class Window_Tools : Form
 
 			ListViewItem lvi = new ListViewItem(tagid);
 
-			XmlNode node2;
-			node2 = Exif.DataXml.DocumentElement.SelectSingleNode("tag[@id=\"" + tagid + "\"]" );
+			XmlNode node = Exif.DataXml.DocumentElement.SelectSingleNode("tag[@id=\"" + tagid + "\"]" );
 
-			// Tags missing from DataXml are greyed out, and node2 stays null for GetPiValue.
-			if (node2 == null) {
-				lvi.ForeColor = Color.FromArgb(128, 128, 128);
+			// Tags missing from DataXml are greyed out, and node stays null for GetPiValue.
+			if (node == null) {
+				lvi.ForeColor = Color.Gray;
 				lvi.SubItems.Add(Local.ResManager.GetString("Unknown_tag"));
 			} else {
-				lvi.SubItems.Add(node2.SelectSingleNode("name").InnerText);
+				lvi.SubItems.Add(node.SelectSingleNode("name").InnerText);
 			}
 
 			// Values over 48 bytes are listed as "..." instead of being decoded.
 			if (pitem.Len > 48) {
 				lvi.SubItems.Add("...");
 			} else {
-				string val = Exif.Stringize((Array)Exif.GetPiValue(pitem, node2));
+				string val = Exif.Stringize(Exif.GetPiValue(pitem, node));
 				XmlNode valuesnode = null;
 
-				if (node2 != null) {
-					valuesnode = node2.SelectSingleNode("values");
+				if (node != null) {
+					valuesnode = node.SelectSingleNode("values");
 				}
 
 				if (valuesnode != null) {
@@ -399,7 +398,6 @@ public class Window_Tools : Form
 		}
 		this.PictureBox_Thumb.Visible = false;
 
-		this.TextBox_Disp_Value.ReadOnly = true;
 		this.TextBox_Disp_Value.Clear();
 		this.TablePanel1.Values = null;
 		this.TablePanel1.Visible = false;
@@ -467,11 +465,11 @@ public class Window_Tools : Form
 			string encoding = Encoding.ASCII.GetString((byte[])data, 0, 8).TrimEnd('\0');
 			string comment = null;
 			if (encoding == "ASCII") {
-				comment = Encoding.ASCII.GetString((byte[])data, 8, ((Array)data).Length - 8).TrimEnd('\0');
+				comment = Encoding.ASCII.GetString((byte[])data, 8, data.Length - 8).TrimEnd('\0');
 			} else if (encoding == "JIS") {
-				comment = Encoding.GetEncoding("iso-2022-jp").GetString((byte[])data, 8, ((Array)data).Length - 8).TrimEnd('\0');
+				comment = Encoding.GetEncoding("iso-2022-jp").GetString((byte[])data, 8, data.Length - 8).TrimEnd('\0');
 			} else if (encoding == "UNICODE") {
-				comment = Encoding.Unicode.GetString((byte[])data, 8, ((Array)data).Length - 8).TrimEnd('\0');
+				comment = Encoding.Unicode.GetString((byte[])data, 8, data.Length - 8).TrimEnd('\0');
 			} else if (encoding == "") {
 				comment = "";
 			} else {
@@ -483,7 +481,7 @@ public class Window_Tools : Form
 			return;
 		}
 		
-		string val = Exif.Stringize((Array)data);
+		string val = Exif.Stringize(data);
 		this.TextBox_Disp_Value.Text = val;
 
 		XmlNode valuesnode = node.SelectSingleNode("values");
@@ -495,8 +493,8 @@ public class Window_Tools : Form
 		}
 
 		this.ComboBox_Disp_Means.Enabled = true;
-		foreach (XmlNode valti in valuesnode.SelectNodes("value")) {
-			this.ComboBox_Disp_Means.Items.Add( valti.InnerText );
+		foreach (XmlNode valuenode in valuesnode.SelectNodes("value")) {
+			this.ComboBox_Disp_Means.Items.Add( valuenode.InnerText );
 		}
 
 		XmlNode valnode = valuesnode.SelectSingleNode("value[@id=\"" + val + "\"]");
