@@ -54,7 +54,7 @@ namespace Ultipicture
                     // Values must parse as integers from 0 to 255, or the colour channel falls out
                     // of range; higher values give deeper blue.
                     System.Drawing.SolidBrush sb1 = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(196,255-val,255-val,255));
-                    System.Drawing.SolidBrush sb2 = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(255,0,0,128));
+                    System.Drawing.SolidBrush sb2 = new System.Drawing.SolidBrush(System.Drawing.Color.Navy);
                     // One pixel less than the stretch leaves a gap line between cells.
                     System.Drawing.Rectangle rect = new System.Drawing.Rectangle(i * myStretch, j * myStretch, myStretch-1, myStretch-1);
                     e.Graphics.FillRectangle(sb1, rect);
