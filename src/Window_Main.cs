@@ -474,7 +474,7 @@ namespace Ultipicture
 			this.Invalidate();
 		}
 		#endregion
-		#region Freemen
+		#region Free memory
 		private void Dump_Scaled()
 		{
 			if(mImage!=null)
