@@ -655,7 +655,7 @@ namespace Ultipicture
 		{
 			if(CurrentPic==null)
 				return;
-			// Reset closes the stream that holds the file open, so the delete can succeed.
+			// Reset disposes the picture, which holds the file open, so the delete can succeed.
 			Reset();
 			File.Delete(CurrentPath);
 			int	index = FileList.IndexOf(CurrentPath);
